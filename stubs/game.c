@@ -10,9 +10,8 @@
 #include <sys/stat.h>
 #include <unistd.h>
 
-#ifndef GAME_RVA
+/* Must match the VirtualAddress of the section header in the Makefile. */
 #define GAME_RVA 0x10000000
-#endif
 
 extern char __executable_start[];
 
