@@ -200,7 +200,13 @@ namespace KeksPatch
                     return;
                 }
                 Log($"displaySelectedGameControl: game={SelectedGame.Name}, patches={SelectedGame.GamePatchs.Count}");
+                var removedCheckBoxes = new Control[flowLayoutPanel.Controls.Count];
+                flowLayoutPanel.Controls.CopyTo(removedCheckBoxes, 0);
                 flowLayoutPanel.Controls.Clear();
+                foreach (Control removed in removedCheckBoxes)
+                {
+                    removed.Dispose();
+                }
 
                 foreach (GamePatch gp in SelectedGame.GamePatchs)
                 {
@@ -763,7 +769,7 @@ namespace KeksPatch
                     FileName = exePath,
                     WorkingDirectory = Path.GetDirectoryName(exePath)
                 };
-                Process.Start(si);
+                Process.Start(si)?.Dispose();
             }
             catch (Exception ex)
             {
