@@ -82,9 +82,9 @@ namespace KeksPatch
                     allGames.Add(pcUkGold99);
 
                     // Entries with no patches still appear in the list, with an empty GamePatchs.
-                    var pcFutooEdOro97 = new Game("PC Futbol 5 Edicion de Oro (ESP, Manager.exe)", "Manager.exe", 2461184);
+                    var pcFutbolEdOro97 = new Game("PC Futbol 5 Edicion de Oro (ESP, Manager.exe)", "Manager.exe", 2461184);
 
-                    allGames.Add(pcFutooEdOro97);
+                    allGames.Add(pcFutbolEdOro97);
 
                     var pcFutbol6 = new Game("PC Futbol 6", "Manager.exe", 2617344);
 
